@@ -29,21 +29,19 @@ namespace WordHelperService
 
 		public List<string> GetWords(int? wordLength, List<string> letters, List<string> scrabbleLetters, string language)
 		{
-			if (scrabbleLetters.Count == 0)
-			{
-				return Words.Where(word => word.Length == wordLength && Fits(word, letters, null)).ToList();
-			}
+			// No tiles sent is a crossword: there an empty cell takes any letter.
+			var tiles = scrabbleLetters.Count == 0 ? null : scrabbleLetters.Where(tile => tile != "").Select(tile => tile.ToLowerInvariant()).ToList();
 
-			return Words.Where(word => (wordLength == null || word.Length == wordLength) && word.Length <= letters.Count && Fits(word, letters, scrabbleLetters)).ToList();
+			return Words.Where(word => (wordLength == null || word.Length == wordLength) && word.Length <= letters.Count && Fits(word, letters, tiles)).ToList();
 		}
 
 		/// <summary>
 		/// Each board cell that holds a letter must match; each other position takes one of the
 		/// tiles (that letter, else a blank), or, in a crossword (no tiles), any letter.
 		/// </summary>
-		private static bool Fits(string word, List<string> letters, List<string> scrabbleLetters)
+		private static bool Fits(string word, List<string> letters, List<string> allTiles)
 		{
-			var tiles = scrabbleLetters == null ? null : scrabbleLetters.Where(tile => tile != "").Select(tile => tile.ToLowerInvariant()).ToList();
+			var tiles = allTiles == null ? null : new List<string>(allTiles);
 			var tilesTaken = 0;
 
 			for (int i = 0; i < word.Length; i++)
