@@ -169,8 +169,8 @@ namespace WordHelper.Swedish.WindowsPhoneClient
 
 				var parsedInteger = int.Parse(_chosenNumberOfLettersForCrossWord);
 				
-				var currentNumberOfLetters2 = LettersForCrossWord.Count;
-				for (int i = 0; i < parsedInteger - currentNumberOfLetters2; i++)
+				var currentNumberOfLettersForCrossWord = LettersForCrossWord.Count;
+				for (int i = 0; i < parsedInteger - currentNumberOfLettersForCrossWord; i++)
 				{
 					var scrabbleLetter = new ScrabbleLetter();
 					scrabbleLetter.ValidLetterCompleted += ValidLetterCompleted; 
